@@ -83,7 +83,7 @@ namespace Norvano_Telsarex_UI.Example
             objScreen.FillMessageObject("cwoaucwomain : PerformTask(sControlID = \"" + sControlID + "\",  sEventName = \"" + sEventName + "\")", "ILBO0009", sMessageText);
 
             Console.WriteLine("Messages:");
-            foreach (MessageItem objItem in ((Message)objSessionManager.GetMessageObject()).Messages)
+            foreach (MessageItem objItem in ((Message)IMsg).Messages)
             {
                 Console.WriteLine(objItem.sErrNumber + " | " + objItem.sErrMessage + " | " + objItem.sMethod + " | severity " + objItem.sSeverity);
             }
